@@ -1,0 +1,38 @@
+using Facebook;
+using UnityEngine;
+
+
+public class FacebookLike : MonoBehaviour
+{
+    public GameObject touchedObject;
+
+    void Update()
+    {
+        // Any active touch counts, so a held finger repeats the raycast on every frame.
+        if (Input.GetMouseButtonDown(0) || Input.touches.Length > 0)
+        {
+            RaycastHit hit;
+            Ray ray;
+
+            if (Input.GetMouseButtonDown(0))
+            {
+                ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            }
+            else
+            {
+                ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
+            }
+
+            // Hits up to 100 units away count, and touchedObject needs a collider to be hit.
+            if (Physics.Raycast(ray, out hit, 100f))
+            {
+                if (touchedObject == hit.transform.gameObject)
+                {
+                    // Sends an app request with this message and title, leaving the other
+                    // arguments null or empty.
+                    FB.AppRequest("Proximity Project is incredible!", null, "", null, null, "", "Play the Proximity Project with me!", null);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LevelSelectView : MonoBehaviour
+{
+	public GameObject levelSelectTemplate;
+	public GameObject leaderBoardWindow;
+	public GameObject settingsWindow;
+	public GameObject suitsWindow;
+	public GameObject levelWindow;
+	public GameObject footerWindow;
+	public GameObject homeWindow;
+	public GameObject body;
+	public GameObject bodyHome;
+	public GameObject unlockAllButton;
+	public GameObject removeAdsButton;
+	public FacebookSDK facebookSDK;
+	private LevelData[] levels;
+	public static LevelSelectView Instance;
+	public List<GameObject> levelSelects = new List<GameObject>();
+	public int displayedLevel;
+	public GameObject[] qualityButtons;
+	public GameObject[] sensitivityButtons;
+	public GameObject[] defaultHidden;
+
+	/// <summary>
+	/// Clears the static handle so nothing reaches this view after it is destroyed.
+	/// </summary>
+	private void OnDestroy()
+	{
+		LevelSelectView.Instance = null;
+		AndroidPurchases.StopInAppBilling();
+	}
+
+	private void Start()
+	{
+		Screen.orientation = ScreenOrientation.LandscapeLeft;
+		// -1 equals SleepTimeout.NeverSleep, which keeps the screen awake in menus.
+		Screen.sleepTimeout = -1;
+		// If ad setup fails, it is only logged, so the menu still loads.
+		try
+		{
+			Chartboost.CBBinding.init();
+		}
+		catch (Exception ex)
+		{
+			MonoBehaviour.print("Could not init ads: " + ex.Message);
+		}
+		// The side windows share the home window's position, so switching windows happens in one
+		// place.
+		this.leaderBoardWindow.transform.position = this.homeWindow.transform.position;
+		this.settingsWindow.transform.position = this.homeWindow.transform.position;
+		this.suitsWindow.transform.position = this.homeWindow.transform.position;
+		int num = 0;
+		while (num < this.qualityButtons.Length)
+		{
+			// Stored quality is 1-based, so quality 2 lights qualityButtons[1]. A value outside
+			// the array lights no button.
+			if (GameInformation.GetGraphicsQuality() - 1 == num)
+			{
+				Utility.activateWidget(this.qualityButtons[num].GetComponent<UISlicedSprite>());
+			}
+			else
+			{
+				Utility.deactivateWidget(this.qualityButtons[num].GetComponent<UISlicedSprite>());
+			}
+			num++;
+		}
+		for (int i = 0; i < this.sensitivityButtons.Length; i++)
+		{
+			// Sensitivity is also 1-based, mapped the same way as quality.
+			if (GameInformation.GetControlSensitivity() - 1 == i)
+			{
+				Utility.activateWidget(this.sensitivityButtons[i].GetComponent<UISlicedSprite>());
+			}
+			else
+			{
+				Utility.deactivateWidget(this.sensitivityButtons[i].GetComponent<UISlicedSprite>());
+			}
+		}
+		// Entries are built before the defaultHidden objects are hidden. Instance is assigned
+		// last, so it is only visible once setup is complete.
+		this.Refresh();
+		GameObject[] array = this.defaultHidden;
+		for (int j = 0; j < array.Length; j++)
+		{
+			GameObject gameObject = array[j];
+			gameObject.SetActive(false);
+		}
+		LevelSelectView.Instance = this;
+	}
+
+	public void Refresh()
+	{
+		// Purchases are reloaded on every refresh so bought offers hide straight away.
+		AndroidPurchases.Load();
+		if (AndroidPurchases.HasPurchased(GameInformation.NO_ADS_ID))
+		{
+			this.removeAdsButton.SetActive(false);
+		}
+		else
+		{
+			this.removeAdsButton.SetActive(true);
+		}
+		if (AndroidPurchases.HasPurchased(GameInformation.UNLOCK_ALL_ID))
+		{
+			this.unlockAllButton.SetActive(false);
+			// Reapplied on every refresh while the unlock-all purchase is held.
+			Unlock.UnlockAll();
+		}
+		else
+		{
+			this.unlockAllButton.SetActive(true);
+		}
+		// Each call adds a new entry per level, and earlier entries stay in levelSelects.
+		this.levels = LevelData.GetLevels();
+		for (int i = 0; i < this.levels.Length; i++)
+		{
+			this.createLevelSelection(this.levels[i], i.ToString());
+		}
+	}
+
+	private void Update()
+	{
+		// Turns by a fixed 0.5 degrees per frame, so the speed follows the frame rate.
+		this.body.transform.Rotate(base.transform.forward, 0.5f);
+	}
+
+	public void createLevelSelection(LevelData level, string displayOrder)
+	{
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.levelSelectTemplate);
+		// Needs an object tagged LevelView in the scene to parent the entries.
+		GameObject gameObject2 = GameObject.FindGameObjectWithTag("LevelView");
+		this.levelSelects.Add(gameObject);
+		// Spaces are removed, so index 2 "Big Hill" becomes "LevelSelect2_BigHill".
+		gameObject.name = "LevelSelect" + displayOrder + "_" + level.friendlyName.Replace(" ", string.Empty);
+		gameObject.transform.parent = gameObject2.transform;
+		gameObject.transform.localScale = new Vector3(0.9f, 1.94f, 0.97f);
+		gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 1f);
+		// The template must contain Title and Background, plus Freestyle, Easy, Medium and Hard,
+		// each with Title, Score, Gates and Background. Otherwise FindChild returns null and this
+		// throws.
+		UILabel component = gameObject.transform.FindChild("Title").GetComponent<UILabel>();
+		component.text = level.friendlyName;
+		UITexture component2 = gameObject.transform.FindChild("Background").GetComponent<UITexture>();
+		// Loads the material "Background_" plus the space-free name. If it is missing, the
+		// material is null.
+		component2.material = (Resources.Load("Background_" + level.friendlyName.Replace(" ", string.Empty)) as Material);
+		UILabel component3 = gameObject.transform.FindChild("Freestyle").FindChild("Title").GetComponent<UILabel>();
+		UILabel component4 = gameObject.transform.FindChild("Freestyle").FindChild("Score").GetComponent<UILabel>();
+		UILabel component5 = gameObject.transform.FindChild("Freestyle").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget component6 = gameObject.transform.FindChild("Freestyle").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect component7 = gameObject.transform.FindChild("Freestyle").GetComponent<LevelSelect>();
+		UILabel component8 = gameObject.transform.FindChild("Easy").FindChild("Title").GetComponent<UILabel>();
+		UILabel component9 = gameObject.transform.FindChild("Easy").FindChild("Score").GetComponent<UILabel>();
+		UILabel component10 = gameObject.transform.FindChild("Easy").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget component11 = gameObject.transform.FindChild("Easy").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect component12 = gameObject.transform.FindChild("Easy").GetComponent<LevelSelect>();
+		UILabel component13 = gameObject.transform.FindChild("Medium").FindChild("Title").GetComponent<UILabel>();
+		UILabel component14 = gameObject.transform.FindChild("Medium").FindChild("Score").GetComponent<UILabel>();
+		UILabel component15 = gameObject.transform.FindChild("Medium").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget component16 = gameObject.transform.FindChild("Medium").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect component17 = gameObject.transform.FindChild("Medium").GetComponent<LevelSelect>();
+		UILabel component18 = gameObject.transform.FindChild("Hard").FindChild("Title").GetComponent<UILabel>();
+		UILabel component19 = gameObject.transform.FindChild("Hard").FindChild("Score").GetComponent<UILabel>();
+		UILabel component20 = gameObject.transform.FindChild("Hard").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget component21 = gameObject.transform.FindChild("Hard").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect component22 = gameObject.transform.FindChild("Hard").GetComponent<LevelSelect>();
+		this.setCourseLabels(level, level.freeStyleCourse, component3, component4, component5, component6, component7);
+		this.setCourseLabels(level, level.easyCourse, component8, component9, component10, component11, component12);
+		this.setCourseLabels(level, level.mediumCourse, component13, component14, component15, component16, component17);
+		this.setCourseLabels(level, level.hardCourse, component18, component19, component20, component21, component22);
+	}
+
+	/// <summary>
+	/// A null course hides the row and leaves levelSelect unbound. A locked course is dimmed but
+	/// still bound.
+	/// </summary>
+	public void setCourseLabels(LevelData level, CourseData course, UILabel titleLabel, UILabel scoreLabel, UILabel gatesLabel, UIWidget background, LevelSelect levelSelect)
+	{
+		if (course == null)
+		{
+			scoreLabel.alpha = 0f;
+			titleLabel.alpha = 0f;
+			gatesLabel.alpha = 0f;
+			background.alpha = 0f;
+		}
+		else if (course.locked)
+		{
+			scoreLabel.text = "Locked!";
+			gatesLabel.text = string.Empty;
+			gatesLabel.color = new Color(gatesLabel.color.r, gatesLabel.color.g, gatesLabel.color.b, 0f);
+			Utility.dimItem(scoreLabel);
+			Utility.dimItem(titleLabel);
+			Utility.dimItem(background);
+			levelSelect.levelName = level.terrainName + "_" + course.courseName;
+			levelSelect.level = level;
+			levelSelect.course = course;
+		}
+		else if (GameInformation.GetHighScore(level.terrainName, course.courseName) == 0)
+		{
+			scoreLabel.text = "No Score";
+			gatesLabel.text = string.Empty;
+			gatesLabel.color = new Color(gatesLabel.color.r, gatesLabel.color.g, gatesLabel.color.b, 0f);
+			Utility.lightItem(scoreLabel);
+			Utility.lightItem(titleLabel);
+			Utility.lightItem(background);
+			levelSelect.levelName = level.terrainName + "_" + course.courseName;
+			levelSelect.level = level;
+			levelSelect.course = course;
+		}
+		else
+		{
+			// "0,0" groups thousands and keeps at least two digits: 12345 shows "12,345" and 5
+			// shows "05".
+			scoreLabel.text = GameInformation.GetHighScore(level.terrainName, course.courseName).ToString("0,0");
+			// Shows gates hit over total, e.g. "7/10".
+			gatesLabel.text = GameInformation.GetGatesHit(level.terrainName, course.courseName) + "/" + course.gateCount;
+			// Only this branch makes the gates label visible, by setting alpha to 1 and keeping
+			// its RGB.
+			gatesLabel.color = new Color(gatesLabel.color.r, gatesLabel.color.g, gatesLabel.color.b, 1f);
+			Utility.lightItem(scoreLabel);
+			Utility.lightItem(titleLabel);
+			Utility.lightItem(background);
+			levelSelect.levelName = level.terrainName + "_" + course.courseName;
+			levelSelect.level = level;
+			levelSelect.course = course;
+		}
+		if (course != null)
+		{
+			// Courses without gates always hide the gates label, whichever branch ran.
+			if (course.gateCount == 0)
+			{
+				gatesLabel.color = new Color(gatesLabel.color.r, gatesLabel.color.g, gatesLabel.color.b, 0f);
+			}
+		}
+	}
+}
