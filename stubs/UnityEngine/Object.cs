@@ -147,7 +147,11 @@ namespace UnityEngine {
 			return null;
 		}
 
+		// As in Unity, an inactive object gets no messages.
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
+			if (!activeInHierarchy) {
+				return;
+			}
 			foreach (Component component in components.ToArray()) {
 				if (component is MonoBehaviour) {
 					Engine.Send(component, methodName, value);
