@@ -89,7 +89,7 @@ public class GlideController : MonoBehaviour {
 	
 	SmoothFollow smoothFollow;
 	
-	public int rollPosition = 0;
+	public int rollPosition = 1;
 	public int rollTotal = 0;
 	public bool rollingRight = false;
 	public int rollQuadCount = 0;

@@ -63,11 +63,15 @@ public class StartTests : Fresh {
 	[Fact]
 	public void FlightWithNoInputPassesTheGatesAndFinishes() {
 		Fly("Level4_1");
-		int frames = 0;
-		while (Application.loadedLevelName == "Game" && frames++ < 5000) {
-			Engine.Step();
+		for (int frames = 0; Application.loadedLevelName == "Game" && frames < 5000; frames++) {
+			Steps(1);
 		}
 		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(8, pops.FindAll(delegate (string pop) { return pop == "Gate Check!"; }).Count);
+		Assert.Contains("Precision!", pops);
+		Transform camera = GameObject.Find("Main Camera").transform, player = GameObject.Find("Player").transform;
+		Assert.InRange(player.position.z - camera.position.z, 9.9f, 10.1f);
+		Assert.InRange(camera.position.y - player.position.y, 5f, 9f);
 		Assert.Equal("Gates: 8/8", GameObject.Find("TextGates").guiText.text);
 		Assert.EndsWith(" mph", GameObject.Find("TextSpeed").guiText.text);
 		Assert.True(GameInformation.GetScore() > 8 * GameInformation.gateBonus);

@@ -278,20 +278,12 @@ namespace UnityEngine {
 			return gameObject.GetComponents(type);
 		}
 
-		public T GetComponentInChildren<T>() where T : Component {
-			return gameObject.GetComponentInChildren<T>();
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			gameObject.SendMessage(methodName, value, options);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) {
 			gameObject.SendMessage(methodName, null, options);
-		}
-
-		public Renderer renderer {
-			get { return gameObject.renderer; }
 		}
 
 		public Rigidbody rigidbody {
@@ -304,10 +296,6 @@ namespace UnityEngine {
 
 		public GUIText guiText {
 			get { return gameObject.guiText; }
-		}
-
-		public GUITexture guiTexture {
-			get { return gameObject.guiTexture; }
 		}
 
 		internal Component Clone() {
