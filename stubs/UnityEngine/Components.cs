@@ -38,16 +38,7 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public bool enabled = true;
-		Material ownMaterial;
-
-		public Material material {
-			get {
-				if (ownMaterial == null) {
-					ownMaterial = new Material();
-				}
-				return ownMaterial;
-			}
-		}
+		public Material material = new Material();
 	}
 
 	public class TrailRenderer : Renderer {
@@ -62,16 +53,7 @@ namespace UnityEngine {
 		public Color color = Color.white;
 		public FontStyle fontStyle;
 		public TextAnchor anchor;
-		Material ownMaterial;
-
-		public Material material {
-			get {
-				if (ownMaterial == null) {
-					ownMaterial = new Material();
-				}
-				return ownMaterial;
-			}
-		}
+		public Material material = new Material();
 	}
 
 	public class GUITexture : Behaviour {
