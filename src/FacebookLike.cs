@@ -8,8 +8,8 @@ public class FacebookLike : MonoBehaviour
 
     void Update()
     {
-        // Any active touch counts, so a held finger repeats the raycast on every frame.
-        if (Input.GetMouseButtonDown(0) || Input.touches.Length > 0)
+        // A click or a touch that has just begun counts, so a held finger asks once.
+        if (Input.GetMouseButtonDown(0) || (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began))
         {
             RaycastHit hit;
             Ray ray;

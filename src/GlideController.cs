@@ -431,9 +431,8 @@ public class GlideController : MonoBehaviour {
 		timeOfFlight = (Time.time - gameStartTime);
 		int minutes = Mathf.FloorToInt(timeOfFlight / 60F);
         int seconds = Mathf.FloorToInt(timeOfFlight - minutes * 60);
-        // This is tenths of a second with a fractional part, not milliseconds; e.g. 75.37 s gives
-        // 3.7, shown as "1:15.04".
-        float milliSeconds = (timeOfFlight*10) % 10;
+        // Hundredths of a second, not milliseconds; e.g. 75.37 s is shown as "1:15.37".
+        int milliSeconds = Mathf.FloorToInt((timeOfFlight*100) % 100);
         
         flightTimeText.text = minutes + ":" + seconds.ToString("00") + "." + milliSeconds.ToString("00");
 	}

@@ -37,9 +37,8 @@ public class HUDFPS : MonoBehaviour
 	void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Multiplying by timeScale makes the readout drop to 0 while paused rather than show the
-		// real frame rate.
-		accum += Time.timeScale/Time.deltaTime;
+		// Scaled by timeScale, as deltaTime is; a paused frame has no delta and counts as 0.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

@@ -113,7 +113,12 @@ public class LevelSelectView : MonoBehaviour
 		{
 			this.unlockAllButton.SetActive(true);
 		}
-		// Each call adds a new entry per level, and earlier entries stay in levelSelects.
+		// Earlier entries are destroyed first, so each call leaves one entry per level.
+		for (int i = 0; i < this.levelSelects.Count; i++)
+		{
+			UnityEngine.Object.Destroy(this.levelSelects[i]);
+		}
+		this.levelSelects.Clear();
 		this.levels = LevelData.GetLevels();
 		for (int i = 0; i < this.levels.Length; i++)
 		{

@@ -36,6 +36,7 @@ public class WindFlap : MonoBehaviour {
 				// shape along the array. Fresh noise appears only where the carried value has y
 				// equal to 0.
 				if(firstRun || neighborValue.y == 0){
+					neighborValue = newVertices[i];
 					// The offset shrinks by 0.005 per index, so later vertices get smaller or
 					// negative noise.
 					float noise =  Random.value-(i*0.005f);

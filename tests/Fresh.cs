@@ -24,6 +24,7 @@ public abstract class Fresh {
 		Time.timeScale = 1;
 		Input.SetMouseButton(0, false);
 		Input.acceleration = Vector3.zero;
+		Input.touches = new Touch[0];
 		Input.SetAxis("Vertical", 0);
 		Input.SetAxis("Horizontal", 0);
 		foreach (KeyCode key in new KeyCode[] { KeyCode.Return, KeyCode.Space, KeyCode.LeftShift }) {

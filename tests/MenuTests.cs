@@ -168,10 +168,15 @@ public class MenuTests : Fresh {
 
 	[Fact]
 	public void UnlockAllPurchaseHidesItsButtonAndOpensEveryCourse() {
-		AndroidPurchases.testPurchases.Add(GameInformation.UNLOCK_ALL_ID);
 		LevelSelectView view = Menu();
+		GameObject before = view.levelSelects[0];
+		AndroidPurchases.testPurchases.Add(GameInformation.UNLOCK_ALL_ID);
+		view.Refresh();
 		Assert.False(view.unlockAllButton.activeSelf);
 		Assert.True(view.removeAdsButton.activeSelf);
+		// A refresh after a purchase rebuilds the entries in place of the old ones.
+		Assert.True(before == null);
+		Assert.Equal(LevelData.GetLevels().Length, view.levelSelects.Count);
 		foreach (GameObject level in view.levelSelects) {
 			foreach (string course in Scenes.CourseRows) {
 				Assert.NotEqual("Locked!", Text(level.transform.FindChild(course), "Score"));

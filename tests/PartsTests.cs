@@ -56,10 +56,20 @@ public class PartsTests : Fresh {
 			Input.mousePosition = new Vector3(400, 240, 0);
 			Input.SetMouseButton(0, true);
 			Steps(1);
+			Input.SetMouseButton(0, false);
+			Touch finger = new Touch();
+			finger.position = new Vector2(400, 240);
+			Input.touches = new Touch[] { finger };
+			Steps(1);
+			finger.phase = TouchPhase.Stationary;
+			Input.touches = new Touch[] { finger };
+			Steps(3);
 		} finally {
 			Console.SetOut(standardOutput);
 		}
 		Assert.StartsWith("IOSFacebook app request", console.ToString());
+		// One request for the click and one for the touch, however long the finger stays.
+		Assert.Equal(2, console.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
 	}
 
 	[Fact]
@@ -191,6 +201,12 @@ public class PartsTests : Fresh {
 		Vector3[] moved = mesh.vertices;
 		for (int i = 0; i < moved.Length; i++) {
 			Assert.Equal(i < 9 * 11, moved[i].y == 0);
+		}
+		// The next pass moves the shape one vertex along.
+		Steps(2);
+		Vector3[] shifted = mesh.vertices;
+		for (int i = 9 * 11 + 1; i < shifted.Length; i++) {
+			Assert.Equal(moved[i - 1], shifted[i]);
 		}
 	}
 }

@@ -62,7 +62,7 @@ public class StartTests : Fresh {
 
 	[Fact]
 	public void FlightWithNoInputPassesTheGatesAndFinishes() {
-		Fly("Level4_1");
+		GlideController glide = Fly("Level4_1");
 		for (int frames = 0; Application.loadedLevelName == "Game" && frames < 5000; frames++) {
 			Steps(1);
 		}
@@ -77,6 +77,9 @@ public class StartTests : Fresh {
 		Assert.True(GameInformation.GetScore() > 8 * GameInformation.gateBonus);
 		Assert.Equal(GameInformation.GetScore(), GameInformation.GetHighScore("Level4", "1"));
 		Assert.Equal(8, GameInformation.GetGatesHit("Level4", "1"));
+		glide.gameStartTime = Time.time - 75.375f;
+		glide.CalculateFlightTime();
+		Assert.Equal("1:15.37", GameObject.Find("TextFlightTime").guiText.text);
 	}
 
 	[Fact]

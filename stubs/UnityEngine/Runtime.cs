@@ -77,7 +77,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { None, Return, Space, LeftShift }
 
-	public enum TouchPhase { Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
 		public TouchPhase phase;
