@@ -88,7 +88,7 @@ public class StartTests : Fresh {
 		glide.rigidbody.velocity = new Vector3(0, -200, 0);
 		Steps(15);
 		Assert.True(glide.gameOverTime > 0);
-		Assert.False(GameObject.Find("Main Camera").GetComponent<SmoothFollow>().shouldFollow);
+		Assert.False(Follow().shouldFollow);
 		Steps(90);
 		Assert.Equal("Game", Application.loadedLevelName);
 		Steps(20);
