@@ -52,20 +52,20 @@ public class LevelSelectView : MonoBehaviour
 		this.leaderBoardWindow.transform.position = this.homeWindow.transform.position;
 		this.settingsWindow.transform.position = this.homeWindow.transform.position;
 		this.suitsWindow.transform.position = this.homeWindow.transform.position;
-		int num = 0;
-		while (num < this.qualityButtons.Length)
+		int qualityIndex = 0;
+		while (qualityIndex < this.qualityButtons.Length)
 		{
 			// Stored quality is 1-based, so quality 2 lights qualityButtons[1]. A value outside
 			// the array lights no button.
-			if (GameInformation.GetGraphicsQuality() - 1 == num)
+			if (GameInformation.GetGraphicsQuality() - 1 == qualityIndex)
 			{
-				Utility.activateWidget(this.qualityButtons[num].GetComponent<UISlicedSprite>());
+				Utility.activateWidget(this.qualityButtons[qualityIndex].GetComponent<UISlicedSprite>());
 			}
 			else
 			{
-				Utility.deactivateWidget(this.qualityButtons[num].GetComponent<UISlicedSprite>());
+				Utility.deactivateWidget(this.qualityButtons[qualityIndex].GetComponent<UISlicedSprite>());
 			}
-			num++;
+			qualityIndex++;
 		}
 		for (int i = 0; i < this.sensitivityButtons.Length; i++)
 		{
@@ -82,11 +82,9 @@ public class LevelSelectView : MonoBehaviour
 		// Entries are built before the defaultHidden objects are hidden. Instance is assigned
 		// last, so it is only visible once setup is complete.
 		this.Refresh();
-		GameObject[] array = this.defaultHidden;
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < this.defaultHidden.Length; j++)
 		{
-			GameObject gameObject = array[j];
-			gameObject.SetActive(false);
+			this.defaultHidden[j].SetActive(false);
 		}
 		LevelSelectView.Instance = this;
 	}
@@ -134,48 +132,48 @@ public class LevelSelectView : MonoBehaviour
 
 	public void createLevelSelection(LevelData level, string displayOrder)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.levelSelectTemplate);
+		GameObject levelSelection = (GameObject)UnityEngine.Object.Instantiate(this.levelSelectTemplate);
 		// Needs an object tagged LevelView in the scene to parent the entries.
-		GameObject gameObject2 = GameObject.FindGameObjectWithTag("LevelView");
-		this.levelSelects.Add(gameObject);
+		GameObject levelView = GameObject.FindGameObjectWithTag("LevelView");
+		this.levelSelects.Add(levelSelection);
 		// Spaces are removed, so index 2 "Big Hill" becomes "LevelSelect2_BigHill".
-		gameObject.name = "LevelSelect" + displayOrder + "_" + level.friendlyName.Replace(" ", string.Empty);
-		gameObject.transform.parent = gameObject2.transform;
-		gameObject.transform.localScale = new Vector3(0.9f, 1.94f, 0.97f);
-		gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 1f);
+		levelSelection.name = "LevelSelect" + displayOrder + "_" + level.friendlyName.Replace(" ", string.Empty);
+		levelSelection.transform.parent = levelView.transform;
+		levelSelection.transform.localScale = new Vector3(0.9f, 1.94f, 0.97f);
+		levelSelection.transform.position = new Vector3(levelSelection.transform.position.x, levelSelection.transform.position.y, 1f);
 		// The template must contain Title and Background, plus Freestyle, Easy, Medium and Hard,
 		// each with Title, Score, Gates and Background. Otherwise FindChild returns null and this
 		// throws.
-		UILabel component = gameObject.transform.FindChild("Title").GetComponent<UILabel>();
-		component.text = level.friendlyName;
-		UITexture component2 = gameObject.transform.FindChild("Background").GetComponent<UITexture>();
+		UILabel titleLabel = levelSelection.transform.FindChild("Title").GetComponent<UILabel>();
+		titleLabel.text = level.friendlyName;
+		UITexture backgroundTexture = levelSelection.transform.FindChild("Background").GetComponent<UITexture>();
 		// Loads the material "Background_" plus the space-free name. If it is missing, the
 		// material is null.
-		component2.material = (Resources.Load("Background_" + level.friendlyName.Replace(" ", string.Empty)) as Material);
-		UILabel component3 = gameObject.transform.FindChild("Freestyle").FindChild("Title").GetComponent<UILabel>();
-		UILabel component4 = gameObject.transform.FindChild("Freestyle").FindChild("Score").GetComponent<UILabel>();
-		UILabel component5 = gameObject.transform.FindChild("Freestyle").FindChild("Gates").GetComponent<UILabel>();
-		UIWidget component6 = gameObject.transform.FindChild("Freestyle").FindChild("Background").GetComponent<UISlicedSprite>();
-		LevelSelect component7 = gameObject.transform.FindChild("Freestyle").GetComponent<LevelSelect>();
-		UILabel component8 = gameObject.transform.FindChild("Easy").FindChild("Title").GetComponent<UILabel>();
-		UILabel component9 = gameObject.transform.FindChild("Easy").FindChild("Score").GetComponent<UILabel>();
-		UILabel component10 = gameObject.transform.FindChild("Easy").FindChild("Gates").GetComponent<UILabel>();
-		UIWidget component11 = gameObject.transform.FindChild("Easy").FindChild("Background").GetComponent<UISlicedSprite>();
-		LevelSelect component12 = gameObject.transform.FindChild("Easy").GetComponent<LevelSelect>();
-		UILabel component13 = gameObject.transform.FindChild("Medium").FindChild("Title").GetComponent<UILabel>();
-		UILabel component14 = gameObject.transform.FindChild("Medium").FindChild("Score").GetComponent<UILabel>();
-		UILabel component15 = gameObject.transform.FindChild("Medium").FindChild("Gates").GetComponent<UILabel>();
-		UIWidget component16 = gameObject.transform.FindChild("Medium").FindChild("Background").GetComponent<UISlicedSprite>();
-		LevelSelect component17 = gameObject.transform.FindChild("Medium").GetComponent<LevelSelect>();
-		UILabel component18 = gameObject.transform.FindChild("Hard").FindChild("Title").GetComponent<UILabel>();
-		UILabel component19 = gameObject.transform.FindChild("Hard").FindChild("Score").GetComponent<UILabel>();
-		UILabel component20 = gameObject.transform.FindChild("Hard").FindChild("Gates").GetComponent<UILabel>();
-		UIWidget component21 = gameObject.transform.FindChild("Hard").FindChild("Background").GetComponent<UISlicedSprite>();
-		LevelSelect component22 = gameObject.transform.FindChild("Hard").GetComponent<LevelSelect>();
-		this.setCourseLabels(level, level.freeStyleCourse, component3, component4, component5, component6, component7);
-		this.setCourseLabels(level, level.easyCourse, component8, component9, component10, component11, component12);
-		this.setCourseLabels(level, level.mediumCourse, component13, component14, component15, component16, component17);
-		this.setCourseLabels(level, level.hardCourse, component18, component19, component20, component21, component22);
+		backgroundTexture.material = (Resources.Load("Background_" + level.friendlyName.Replace(" ", string.Empty)) as Material);
+		UILabel freestyleTitle = levelSelection.transform.FindChild("Freestyle").FindChild("Title").GetComponent<UILabel>();
+		UILabel freestyleScore = levelSelection.transform.FindChild("Freestyle").FindChild("Score").GetComponent<UILabel>();
+		UILabel freestyleGates = levelSelection.transform.FindChild("Freestyle").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget freestyleBackground = levelSelection.transform.FindChild("Freestyle").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect freestyleSelect = levelSelection.transform.FindChild("Freestyle").GetComponent<LevelSelect>();
+		UILabel easyTitle = levelSelection.transform.FindChild("Easy").FindChild("Title").GetComponent<UILabel>();
+		UILabel easyScore = levelSelection.transform.FindChild("Easy").FindChild("Score").GetComponent<UILabel>();
+		UILabel easyGates = levelSelection.transform.FindChild("Easy").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget easyBackground = levelSelection.transform.FindChild("Easy").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect easySelect = levelSelection.transform.FindChild("Easy").GetComponent<LevelSelect>();
+		UILabel mediumTitle = levelSelection.transform.FindChild("Medium").FindChild("Title").GetComponent<UILabel>();
+		UILabel mediumScore = levelSelection.transform.FindChild("Medium").FindChild("Score").GetComponent<UILabel>();
+		UILabel mediumGates = levelSelection.transform.FindChild("Medium").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget mediumBackground = levelSelection.transform.FindChild("Medium").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect mediumSelect = levelSelection.transform.FindChild("Medium").GetComponent<LevelSelect>();
+		UILabel hardTitle = levelSelection.transform.FindChild("Hard").FindChild("Title").GetComponent<UILabel>();
+		UILabel hardScore = levelSelection.transform.FindChild("Hard").FindChild("Score").GetComponent<UILabel>();
+		UILabel hardGates = levelSelection.transform.FindChild("Hard").FindChild("Gates").GetComponent<UILabel>();
+		UIWidget hardBackground = levelSelection.transform.FindChild("Hard").FindChild("Background").GetComponent<UISlicedSprite>();
+		LevelSelect hardSelect = levelSelection.transform.FindChild("Hard").GetComponent<LevelSelect>();
+		this.setCourseLabels(level, level.freeStyleCourse, freestyleTitle, freestyleScore, freestyleGates, freestyleBackground, freestyleSelect);
+		this.setCourseLabels(level, level.easyCourse, easyTitle, easyScore, easyGates, easyBackground, easySelect);
+		this.setCourseLabels(level, level.mediumCourse, mediumTitle, mediumScore, mediumGates, mediumBackground, mediumSelect);
+		this.setCourseLabels(level, level.hardCourse, hardTitle, hardScore, hardGates, hardBackground, hardSelect);
 	}
 
 	/// <summary>
