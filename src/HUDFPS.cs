@@ -25,7 +25,7 @@ public class HUDFPS : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		if( !(bool)guiText )
+		if( !guiText )
 		{
 			Debug.Log("UtilityFramesPerSecond needs a GUIText component!");
 			enabled = false;

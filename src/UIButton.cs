@@ -48,7 +48,7 @@ public class UIButton : UIButtonColor
 		set
 		{
 			Collider col = base.collider;
-			if (!(col != null))
+			if (col == null)
 			{
 				return;
 			}
