@@ -11,9 +11,8 @@ public class Calibration : MonoBehaviour
 	private void Start()
 	{
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on while the player holds the
-		// device steady.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen on while the player holds the device steady.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		bool isFreestyle = false;
 		string difficultyconverted = "Easy";
 		// Course name "2" maps to Medium and "3" to Hard; any other name shows Easy.

@@ -141,7 +141,7 @@ public class GlideController : MonoBehaviour {
 		}
 		
 		gameStartTime = Time.time;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		smoothFollow = camera.GetComponent<SmoothFollow>();
 		

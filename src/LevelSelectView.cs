@@ -36,8 +36,8 @@ public class LevelSelectView : MonoBehaviour
 	private void Start()
 	{
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		// -1 equals SleepTimeout.NeverSleep, which keeps the screen awake in menus.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen awake in menus.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// If ad setup fails, it is only logged, so the menu still loads.
 		try
 		{
