@@ -91,7 +91,7 @@ public class BikeController2 : MonoBehaviour {
 
 		//find relative speed when the cap is not active
 
-		var liftSpeed = -0.017453292f * Vector3.Dot(rigidbody.velocity, transform.right);
+		var liftSpeed = -Mathf.Deg2Rad * Vector3.Dot(rigidbody.velocity, transform.right);
 		// Opposes sideways drift. With 2 units of sideways velocity at speed 10: -0.01745 * 2 * 10
 		// * 50 gives about -17.5, capped at ±500.
 		var clampedLift = Mathf.Clamp(liftSpeed * speed * 50, -500, 500);

@@ -137,7 +137,7 @@ public class BoardController : MonoBehaviour {
 	private void ApplyRudder () {
 
 		//find relative speed when the cap is not active
-		var liftSpeed = -0.017453292f * Vector3.Dot(rigidbody.velocity, transform.right);
+		var liftSpeed = -Mathf.Deg2Rad * Vector3.Dot(rigidbody.velocity, transform.right);
 		// With rudderStrength 10, sideways velocity 2 and speed 10 give about -3.5.
 		var clampedLift = Mathf.Clamp(liftSpeed * speed * rudderStrength, -500, 500);
 

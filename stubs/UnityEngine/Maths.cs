@@ -176,6 +176,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180;
 
 		public static float Abs(float f) {
 			return Math.Abs(f);
